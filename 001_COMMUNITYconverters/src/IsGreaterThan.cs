@@ -1,0 +1,71 @@
+using System;
+
+using System.Windows.Data;
+using System.Globalization;
+
+namespace COMMUNITYconverters
+{
+    /// <summary>
+    /// Strict variant: compares as numbers when both parse as en-US numbers, otherwise as ordinal,
+    /// case-insensitive text.
+    /// </summary>
+    public class IsGreaterThan : System.Windows.Data.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            bool rv = false;
+
+
+            NumberStyles style;
+            CultureInfo culture2;
+            // AllowDecimalPoint alone rejects signs and thousands separators, so "-1" or "1,000"
+            // fall back to text comparison.
+            style = NumberStyles.AllowDecimalPoint;
+            culture2 = new CultureInfo("en-US");
+            string ctype = "N";
+
+            double chkValue = 0;
+
+            try
+            {
+                // This parse only tests whether the value is numeric; its result is discarded.
+                double.Parse(value.ToString(), style, culture2);
+                chkValue = double.Parse(parameter.ToString(), style, culture2);
+            }
+            catch
+            {
+                ctype = "A";
+            }
+
+
+            try
+            {
+                switch (ctype)
+                {
+                    case "N":
+                        double dblValue = double.Parse(value.ToString(), style, culture2);
+                        double dblValueChk = chkValue;
+
+                        
+                        if (dblValue > chkValue){
+                            rv = true;
+                        }
+                        break;
+                    case "A":
+                        // Ordinal text comparison goes character by character, so "b10" > "b9" is
+                        // false.
+                        if (String.Compare(value.ToString(), parameter.ToString(), StringComparison.OrdinalIgnoreCase) > 0) { rv = true; }
+                        break;
+                }
+            }
+            catch { rv = false; }
+
+            return rv;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return Binding.DoNothing;
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+
+using System.Windows.Data;
+using System.Threading;
+using System.Globalization;
+
+namespace COMMUNITYconverters
+{
+    /// <summary>
+    /// Scales a layout value by the ratio of the current screen width to a stored one. The
+    /// parameter is "element;value;previousWidth" and the value is the current width, e.g.
+    /// "W;90;1920" with 1280 gives "60". Unknown element names give "".
+    /// </summary>
+    public class ScalePropertyValue : System.Windows.Data.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (String.IsNullOrEmpty(value.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter.ToString())) { return ""; }
+
+
+            // en-US makes double.Parse and ToString use "." as the decimal point, so it cannot
+            // clash with the "," that separates the CornerRadius and BorderThickness parts.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+
+
+            string parameterString = (string)parameter;
+            string[] container = parameterString.Split(';');
+
+            string elementName = "";
+            string preValue = "";
+            double previousScreenResX = 0;
+            double latestScreenResX = 0;
+ 
+            try
+            {
+                elementName = container[0];
+                preValue = container[1];
+                // A missing parameter part or a non-numeric width gives "".
+                previousScreenResX = double.Parse(container[2]);
+                latestScreenResX = double.Parse(value.ToString());
+            }
+            catch 
+            {
+                return "";
+            }
+
+            double dValue = 0;
+            double percentageNewRes = 0;
+            double scaleValue = 0;
+            string rv = "";           
+
+            dValue = 0;
+            try {
+                // A comma list does not parse here and leaves dValue at 0; only the list cases
+                // below read preValue again.
+                dValue =  double.Parse(preValue);
+            } catch { dValue = 0;}
+            
+            switch (elementName)
+            {
+                case "X":
+                case "W":
+                case "HorizontalSpacing":
+                    try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0;}
+                    dValue = scaleValue * dValue;
+                    rv = dValue.ToString();
+                    break;
+                case "Y":
+                case "H":
+                case "V":
+				case "EffectShadowDepth":
+				case "VerticalSpacing":
+                    try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
+                    dValue = percentageNewRes * dValue;
+                    rv = dValue.ToString();
+                    break;
+                case "FontSize":
+                    // The same ratio applied in a different order, e.g. 20 / 1920 * 1280 ≈ 13.33.
+                    try { scaleValue = dValue / previousScreenResX; dValue = latestScreenResX * scaleValue; } catch { dValue = 0; }
+                    rv = dValue.ToString();
+                    break;
+                case "Designer_TextListView_FontSize":                   
+                    try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0; }
+                    dValue = scaleValue * dValue;
+                    rv = dValue.ToString();
+                    break;
+                case "CornerRadius":
+                    try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
+                    // Each corner is scaled on its own, e.g. "4,4,0,0" at ratio 0.5 gives
+                    // "2,2,0,0".
+                    string[] cselements = preValue.Split(',');
+
+                    rv = "";
+                    foreach (string selement in cselements)
+                    {
+                        dValue = double.Parse(selement);
+                        dValue = percentageNewRes * dValue;
+
+                        if (rv == "")
+                        {
+                            rv = dValue.ToString();
+                        } else {
+                            rv = rv + "," + dValue.ToString();
+                        }
+                    }
+                    
+                    break;
+                case "BorderThickness":
+                    try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
+                    // Each side is scaled on its own, with the same joining as CornerRadius.
+                    string[] elements = preValue.Split(',');
+
+                    rv = "";
+                    foreach (string element in elements)
+                    {
+                        dValue = double.Parse(element);
+                        dValue = percentageNewRes * dValue;
+
+                        if (rv == "")
+                        {
+                            rv = dValue.ToString();
+                        }
+                        else
+                        {
+                            rv = rv + "," + dValue.ToString();
+                        }
+                    }
+ 
+                    break;
+            }
+
+            return rv;
+
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return Binding.DoNothing;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+
+using System.Windows.Data;
+using System.Threading;
+using System.Globalization;
+
+namespace COMMUNITYconverters
+{
+    /// <summary>
+    /// Scales a Thickness on each axis. values[0] is "l,t,r,b;prevWidth;prevHeight", and values[1]
+    /// and values[2] are the current width and height. Left and right use the width ratio, top and
+    /// bottom the height ratio, e.g. "10,5,10,5;1920;1080" at 960x540 gives 5,2.5,5,2.5.
+    /// </summary>
+    public class ScaleThickness : System.Windows.Data.IMultiValueConverter
+    {
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+			if (String.IsNullOrEmpty(values[0].ToString()) || String.IsNullOrEmpty(values[1].ToString()) || String.IsNullOrEmpty(values[2].ToString())) { return ""; }
+
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+
+            string[] container = ((string)values[0]).Split(';');
+
+            double previousScreenResX = 0, previousScreenResY = 0;
+            double latestScreenResX = 0, latestScreenResY = 0;
+           
+
+
+            try
+            {
+				#pragma warning disable 168
+                string bt = container[0];
+				#pragma warning restore 168
+                string[] thickness = container[0].Split(',');
+                previousScreenResX = double.Parse(container[1]);
+                previousScreenResY = double.Parse(container[2]);
+                // The current size must be boxed doubles. Any other type, or fewer than four
+                // thickness parts, lands in the catch and gives a zero Thickness.
+                latestScreenResX = (double)values[1];
+                latestScreenResY = (double)values[2];
+
+                double percentageNewResX = latestScreenResX / previousScreenResX;
+                double percentageNewResY = latestScreenResY / previousScreenResY;
+
+                return new System.Windows.Thickness(double.Parse(thickness[0]) * percentageNewResX, double.Parse(thickness[1]) * percentageNewResY, double.Parse(thickness[2]) * percentageNewResX, double.Parse(thickness[3]) * percentageNewResY);
+
+            }
+            catch
+            {
+                return new System.Windows.Thickness(0, 0, 0, 0);
+            }
+
+
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            return new object[] { value, Binding.DoNothing };
+        }
+    }
+}
