@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Globalization;
+using COMMUNITY_Controls;
 
 namespace COMMUNITYconverters
 {

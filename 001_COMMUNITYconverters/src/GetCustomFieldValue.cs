@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Xml.Linq;
 using System.Linq;
 using System.IO;
+using COMMUNITY_Controls;
 
 namespace COMMUNITYconverters
 {

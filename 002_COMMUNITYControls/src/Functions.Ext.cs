@@ -77,6 +77,26 @@ namespace COMMUNITY_Controls
       
         }
 
+        /// <summary>
+        /// Joins the folder, the scrubbed file name and the extension with "/", then puts the
+        /// platform, the wheel index and the scrubbed button text into @@PLATFORM@@, @@WHEEL@@
+        /// and @@BUTTON@@; an empty file name gives "".
+        /// </summary>
+        public static string ReturnFileName(string folder, string platformName, string wheelIndex, string selectedButtonText, string fileName, string extension)
+        {
+
+            if (string.IsNullOrEmpty(fileName)) { return ""; }
+
+            string filePath = ScrubInvalidCharactersFromString(fileName) + extension;
+            if (!string.IsNullOrEmpty(folder))
+            {
+                filePath = folder + "/" + filePath;
+            }
+
+            return filePath.Replace("@@PLATFORM@@", platformName).Replace("@@WHEEL@@", wheelIndex).Replace("@@BUTTON@@", ScrubInvalidCharactersFromString(selectedButtonText ?? ""));
+
+        }
+
     }
 
 }
