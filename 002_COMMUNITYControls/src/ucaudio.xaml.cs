@@ -34,9 +34,8 @@ namespace COMMUNITY_Controls
                 if (_Source != value)
                 {
                     _Source = value;
-                    // AbsoluteUri is the value checked here, so a local file is judged by its URI
-                    // string form; a null value throws here.
-                    if (System.IO.File.Exists(_Source.AbsoluteUri))
+                    // A null value reaches the MediaElement as null, so it lets go of the clip.
+                    if (_Source == null || System.IO.File.Exists(_Source.LocalPath))
                     {
                         this.SetValue(SourceProperty, _Source);
                     }

@@ -138,13 +138,8 @@ namespace COMMUNITY_Controls
                             animText.BeginTime = TimeSpan.FromSeconds(ScrollBeginDelay);
                             animText.Duration = TimeSpan.FromSeconds(speed);
                             animText.AutoReverse = ScrollAutoReverse;
-                            if (!ScrollOnlyIfTextTooBig)
-                            {
-                                // RepeatBehavior is set only in this mode and never cleared, so
-                                // the shared animation keeps Forever after a switch back to
-                                // too-wide-only mode.
-                                animText.RepeatBehavior = RepeatBehavior.Forever;
-                            }
+                            // Too-wide-only mode runs once, so Completed replays the begin delay.
+                            animText.RepeatBehavior = ScrollOnlyIfTextTooBig ? new RepeatBehavior(1) : RepeatBehavior.Forever;
                             TextToScrollPosition.BeginAnimation(TranslateTransform.XProperty, animText);
                             if (TextToScroll.Visibility != Visibility.Visible)
                             {
@@ -191,6 +186,7 @@ namespace COMMUNITY_Controls
                 if (_Text != value)
                 {
                     _Text = value;
+                    this.SetValue(TextProperty, value);
                 }
             }
         }
