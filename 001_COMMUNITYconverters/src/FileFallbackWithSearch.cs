@@ -27,8 +27,8 @@ namespace COMMUNITYconverters
 
             bool useRandom = false;
 
-            // This changes the culture of the whole calling thread, not just this call, so later
-            // parsing and formatting on that thread use en-US rules.
+            // en-US holds for this call only; the caller's culture is put back before returning.
+            CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 
 
@@ -203,7 +203,9 @@ namespace COMMUNITYconverters
                     sFallbackFileName = "";
 
                    
-                    string[] exactFiles = Directory.GetFiles(sFallbackSearchPath, "*" + FileExtension);
+                    // A missing search folder counts as one without files.
+                    string[] exactFiles;
+                    try { exactFiles = Directory.GetFiles(sFallbackSearchPath, "*" + FileExtension); } catch { exactFiles = new string[0]; }
 
                     if (exactFiles.Count() > 0)
                     {
@@ -267,6 +269,7 @@ namespace COMMUNITYconverters
             }
 
             // The result is either null or a path that existed when it was checked.
+            Thread.CurrentThread.CurrentCulture = previousCulture;
             return sNewFile;
         }
 

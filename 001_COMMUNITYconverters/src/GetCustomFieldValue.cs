@@ -18,21 +18,21 @@ namespace COMMUNITYconverters
             string makeResultsSafe;
             string rv = "";
 
-            // Any empty or unset input gives "" without reading the disk. The text of UnsetValue
+            // Any null, empty or unset input gives "" without reading the disk. The text of UnsetValue
             // is not empty, so it needs its own check.
-            if ((string.IsNullOrEmpty((string)values[0].ToString())) ||
+            if ((string.IsNullOrEmpty((string)values[0]?.ToString())) ||
                  values[0] == System.Windows.DependencyProperty.UnsetValue  ||
 
-                 (string.IsNullOrEmpty((string)values[1].ToString())) ||
+                 (string.IsNullOrEmpty((string)values[1]?.ToString())) ||
                  values[1] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[2].ToString())) ||
+                 (string.IsNullOrEmpty((string)values[2]?.ToString())) ||
                  values[2] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[3].ToString())) ||
+                 (string.IsNullOrEmpty((string)values[3]?.ToString())) ||
                  values[3] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[4].ToString())) ||
+                 (string.IsNullOrEmpty((string)values[4]?.ToString())) ||
                  values[4] == System.Windows.DependencyProperty.UnsetValue)
                  { return ""; }
 

@@ -116,7 +116,7 @@ namespace COMMUNITYconverters
             if (!String.IsNullOrEmpty(image))
             {
                 // companion is matched regardless of case.
-                if (companion.ToUpper() == "TRUE" && (object)background != null)
+                if (companion != null && companion.ToUpper() == "TRUE" && (object)background != null)
                 {
 
                     // The overlay is added second, so it is drawn on top: an opaque brush hides

@@ -17,9 +17,8 @@ namespace COMMUNITYconverters
 
             NumberStyles style;
             CultureInfo culture2;
-            // AllowDecimalPoint alone rejects signs and thousands separators, so "-1" or "1,000"
-            // are compared as text.
-            style = NumberStyles.AllowDecimalPoint;
+            // Thousands separators are rejected, so "1,000" is compared as text.
+            style = NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign;
             culture2 = new CultureInfo("en-US");
             string ctype = "N";
 

@@ -10,9 +10,9 @@ namespace COMMUNITYconverters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             bool b_valueIs = false;
-            // With only a decimal point allowed, a leading sign, whitespace or grouping makes
-            // parsing fail, so "-2" against "1" becomes a text comparison.
-            System.Globalization.NumberStyles s_numberStyles = System.Globalization.NumberStyles.AllowDecimalPoint;
+            // With only a decimal point and a leading sign allowed, whitespace or grouping makes
+            // parsing fail, so "1,000" against "1" becomes a text comparison.
+            System.Globalization.NumberStyles s_numberStyles = System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign;
             // The culture argument is ignored; "." is always the decimal separator.
             System.Globalization.CultureInfo ci_cultureINFO = new System.Globalization.CultureInfo("en-US");
             string s_comparisonType = "N";

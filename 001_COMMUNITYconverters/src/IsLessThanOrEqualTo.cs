@@ -10,9 +10,9 @@ namespace COMMUNITYconverters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             bool b_valueIs = false;
-            // Only a decimal point is allowed, so a sign, spaces or thousands separators make
-            // parsing fail and force text comparison; "-5" against "3" is compared as text.
-            System.Globalization.NumberStyles s_numberStyles = System.Globalization.NumberStyles.AllowDecimalPoint;
+            // Only a decimal point and a leading sign are allowed, so spaces or thousands
+            // separators make parsing fail and force text comparison; "1,000" is compared as text.
+            System.Globalization.NumberStyles s_numberStyles = System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign;
             // A fixed culture keeps "." as the decimal point whatever the culture argument is.
             System.Globalization.CultureInfo ci_cultureINFO = new System.Globalization.CultureInfo("en-US");
             string s_comparisonType = "N";
@@ -44,7 +44,7 @@ namespace COMMUNITYconverters
                 {
                     string s_valueIS = value.ToString();
                     string s_valueShouldBe = parameter.ToString();
-                    // Ordinal comparison orders by character code, so "-5" is below "3".
+                    // Ordinal comparison orders by character code, so "b10" is below "b9".
                     if (String.Compare(s_valueIS, s_valueShouldBe, StringComparison.OrdinalIgnoreCase) <= 0)
                     {
                         b_valueIs = true;

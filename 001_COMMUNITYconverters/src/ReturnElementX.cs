@@ -12,7 +12,7 @@ namespace COMMUNITYconverters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (String.IsNullOrEmpty(value.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter.ToString())) { return ""; }
+            if (String.IsNullOrEmpty(value?.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter?.ToString())) { return ""; }
 
 
             string rv = "";

@@ -15,12 +15,12 @@ namespace COMMUNITYconverters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (String.IsNullOrEmpty(value.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter.ToString())) { return ""; }
+            if (String.IsNullOrEmpty(value?.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter?.ToString())) { return ""; }
 
 
             // en-US makes double.Parse and ToString use "." as the decimal point, so it cannot
             // clash with the "," that separates the CornerRadius and BorderThickness parts.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            CultureInfo usCulture = new CultureInfo("en-US");
 
 
             string parameterString = (string)parameter;
@@ -36,8 +36,8 @@ namespace COMMUNITYconverters
                 elementName = container[0];
                 preValue = container[1];
                 // A missing parameter part or a non-numeric width gives "".
-                previousScreenResX = double.Parse(container[2]);
-                latestScreenResX = double.Parse(value.ToString());
+                previousScreenResX = double.Parse(container[2], usCulture);
+                latestScreenResX = double.Parse(System.Convert.ToString(value, usCulture), usCulture);
             }
             catch 
             {
@@ -53,7 +53,7 @@ namespace COMMUNITYconverters
             try {
                 // A comma list does not parse here and leaves dValue at 0; only the list cases
                 // below read preValue again.
-                dValue =  double.Parse(preValue);
+                dValue =  double.Parse(preValue, usCulture);
             } catch { dValue = 0;}
             
             switch (elementName)
@@ -63,7 +63,7 @@ namespace COMMUNITYconverters
                 case "HorizontalSpacing":
                     try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0;}
                     dValue = scaleValue * dValue;
-                    rv = dValue.ToString();
+                    rv = dValue.ToString(usCulture);
                     break;
                 case "Y":
                 case "H":
@@ -72,17 +72,17 @@ namespace COMMUNITYconverters
 				case "VerticalSpacing":
                     try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
                     dValue = percentageNewRes * dValue;
-                    rv = dValue.ToString();
+                    rv = dValue.ToString(usCulture);
                     break;
                 case "FontSize":
                     // The same ratio applied in a different order, e.g. 20 / 1920 * 1280 ≈ 13.33.
                     try { scaleValue = dValue / previousScreenResX; dValue = latestScreenResX * scaleValue; } catch { dValue = 0; }
-                    rv = dValue.ToString();
+                    rv = dValue.ToString(usCulture);
                     break;
                 case "Designer_TextListView_FontSize":                   
                     try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0; }
                     dValue = scaleValue * dValue;
-                    rv = dValue.ToString();
+                    rv = dValue.ToString(usCulture);
                     break;
                 case "CornerRadius":
                     try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
@@ -93,14 +93,14 @@ namespace COMMUNITYconverters
                     rv = "";
                     foreach (string selement in cselements)
                     {
-                        dValue = double.Parse(selement);
+                        dValue = double.Parse(selement, usCulture);
                         dValue = percentageNewRes * dValue;
 
                         if (rv == "")
                         {
-                            rv = dValue.ToString();
+                            rv = dValue.ToString(usCulture);
                         } else {
-                            rv = rv + "," + dValue.ToString();
+                            rv = rv + "," + dValue.ToString(usCulture);
                         }
                     }
                     
@@ -113,16 +113,16 @@ namespace COMMUNITYconverters
                     rv = "";
                     foreach (string element in elements)
                     {
-                        dValue = double.Parse(element);
+                        dValue = double.Parse(element, usCulture);
                         dValue = percentageNewRes * dValue;
 
                         if (rv == "")
                         {
-                            rv = dValue.ToString();
+                            rv = dValue.ToString(usCulture);
                         }
                         else
                         {
-                            rv = rv + "," + dValue.ToString();
+                            rv = rv + "," + dValue.ToString(usCulture);
                         }
                     }
  

@@ -14,11 +14,11 @@ namespace COMMUNITYconverters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            if (String.IsNullOrEmpty(value.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter.ToString())) { return ""; }
+            if (String.IsNullOrEmpty(value?.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter?.ToString())) { return ""; }
 
 
             // en-US makes "." the decimal point for both parsing and the comma-joined lists below.
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            CultureInfo usCulture = new CultureInfo("en-US");
 
 
             string parameterString = (string)parameter;
@@ -34,8 +34,8 @@ namespace COMMUNITYconverters
                 elementName = container[0];
                 preValue = container[1];
                 // A missing parameter part or a non-numeric width gives "", not a double.
-                previousScreenResX = double.Parse(container[2]);
-                latestScreenResX = double.Parse(value.ToString());
+                previousScreenResX = double.Parse(container[2], usCulture);
+                latestScreenResX = double.Parse(System.Convert.ToString(value, usCulture), usCulture);
             }
             catch
             {
@@ -51,7 +51,7 @@ namespace COMMUNITYconverters
             try
             {
                 // A comma list leaves dValue at 0; the list cases parse each part separately.
-                dValue = double.Parse(preValue);
+                dValue = double.Parse(preValue, usCulture);
             }
             catch { dValue = 0; }
 
@@ -62,10 +62,10 @@ namespace COMMUNITYconverters
                 case "HorizontalSpacing":
                     try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0; }
                     dValue = scaleValue * dValue;
-                    rv = dValue.ToString();
-                    // Formats and reparses the number under the thread culture set above, so the
+                    rv = dValue.ToString(usCulture);
+                    // Formats and reparses the number under the en-US culture above, so the
                     // caller gets a boxed double.
-                    return double.Parse(rv);
+                    return double.Parse(rv, usCulture);
                 case "Y":
                 case "H":
                 case "V":
@@ -73,18 +73,18 @@ namespace COMMUNITYconverters
                 case "VerticalSpacing":
                     try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
                     dValue = percentageNewRes * dValue;
-                    rv = dValue.ToString();
-                    return double.Parse(rv);
+                    rv = dValue.ToString(usCulture);
+                    return double.Parse(rv, usCulture);
                 case "FontSize":
                     // FontSize scales in another order, e.g. 20 / 1920 * 1280 ≈ 13.33.
                     try { scaleValue = dValue / previousScreenResX; dValue = latestScreenResX * scaleValue; } catch { dValue = 0; }
-                    rv = dValue.ToString();
-                    return double.Parse(rv);
+                    rv = dValue.ToString(usCulture);
+                    return double.Parse(rv, usCulture);
                 case "Designer_TextListView_FontSize":
                     try { scaleValue = latestScreenResX / previousScreenResX; } catch { scaleValue = 0; }
                     dValue = scaleValue * dValue;
-                    rv = dValue.ToString();
-                    return double.Parse(rv);
+                    rv = dValue.ToString(usCulture);
+                    return double.Parse(rv, usCulture);
                 case "CornerRadius":
                     try { percentageNewRes = latestScreenResX / previousScreenResX; } catch { percentageNewRes = 0; }
                     // Each corner is scaled on its own, e.g. "4,4,0,0" at ratio 0.5 gives
@@ -94,16 +94,16 @@ namespace COMMUNITYconverters
                     rv = "";
                     foreach (string selement in cselements)
                     {
-                        dValue = double.Parse(selement);
+                        dValue = double.Parse(selement, usCulture);
                         dValue = percentageNewRes * dValue;
 
                         if (rv == "")
                         {
-                            rv = dValue.ToString();
+                            rv = dValue.ToString(usCulture);
                         }
                         else
                         {
-                            rv = rv + "," + dValue.ToString();
+                            rv = rv + "," + dValue.ToString(usCulture);
                         }
                     }
 
@@ -115,16 +115,16 @@ namespace COMMUNITYconverters
                     rv = "";
                     foreach (string element in elements)
                     {
-                        dValue = double.Parse(element);
+                        dValue = double.Parse(element, usCulture);
                         dValue = percentageNewRes * dValue;
 
                         if (rv == "")
                         {
-                            rv = dValue.ToString();
+                            rv = dValue.ToString(usCulture);
                         }
                         else
                         {
-                            rv = rv + "," + dValue.ToString();
+                            rv = rv + "," + dValue.ToString(usCulture);
                         }
                     }
 

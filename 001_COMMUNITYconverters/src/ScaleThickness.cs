@@ -15,11 +15,11 @@ namespace COMMUNITYconverters
     {
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-			if (String.IsNullOrEmpty(values[0].ToString()) || String.IsNullOrEmpty(values[1].ToString()) || String.IsNullOrEmpty(values[2].ToString())) { return ""; }
+			if (String.IsNullOrEmpty(values[0]?.ToString()) || String.IsNullOrEmpty(values[1].ToString()) || String.IsNullOrEmpty(values[2].ToString())) { return ""; }
 
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            CultureInfo usCulture = new CultureInfo("en-US");
 
-            string[] container = ((string)values[0]).Split(';');
+            string[] container = values[0].ToString().Split(';');
 
             double previousScreenResX = 0, previousScreenResY = 0;
             double latestScreenResX = 0, latestScreenResY = 0;
@@ -32,8 +32,8 @@ namespace COMMUNITYconverters
                 string bt = container[0];
 				#pragma warning restore 168
                 string[] thickness = container[0].Split(',');
-                previousScreenResX = double.Parse(container[1]);
-                previousScreenResY = double.Parse(container[2]);
+                previousScreenResX = double.Parse(container[1], usCulture);
+                previousScreenResY = double.Parse(container[2], usCulture);
                 // The current size must be boxed doubles. Any other type, or fewer than four
                 // thickness parts, lands in the catch and gives a zero Thickness.
                 latestScreenResX = (double)values[1];
@@ -42,7 +42,7 @@ namespace COMMUNITYconverters
                 double percentageNewResX = latestScreenResX / previousScreenResX;
                 double percentageNewResY = latestScreenResY / previousScreenResY;
 
-                return new System.Windows.Thickness(double.Parse(thickness[0]) * percentageNewResX, double.Parse(thickness[1]) * percentageNewResY, double.Parse(thickness[2]) * percentageNewResX, double.Parse(thickness[3]) * percentageNewResY);
+                return new System.Windows.Thickness(double.Parse(thickness[0], usCulture) * percentageNewResX, double.Parse(thickness[1], usCulture) * percentageNewResY, double.Parse(thickness[2], usCulture) * percentageNewResX, double.Parse(thickness[3], usCulture) * percentageNewResY);
 
             }
             catch

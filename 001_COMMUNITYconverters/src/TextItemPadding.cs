@@ -15,7 +15,7 @@ namespace COMMUNITYconverters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             string returnString = "";
-            if (String.IsNullOrEmpty(value.ToString()) || value == System.Windows.DependencyProperty.UnsetValue)
+            if (String.IsNullOrEmpty(value?.ToString()) || value == System.Windows.DependencyProperty.UnsetValue)
             {
                 // Fixed padding used when the value is empty or unset.
                 returnString = "2,0.75,2,1.25";
@@ -23,10 +23,10 @@ namespace COMMUNITYconverters
             
                 // en-US keeps "." as the decimal point, so it cannot clash with the "," separators
                 // in the result.
-                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                CultureInfo usCulture = new CultureInfo("en-US");
 
 
-                double tempVal = double.Parse(value.ToString());
+                double tempVal = double.Parse(System.Convert.ToString(value, usCulture), usCulture);
                 tempVal = tempVal * 0.1;
 
                 double left = 3 * tempVal;
@@ -34,10 +34,10 @@ namespace COMMUNITYconverters
                 double top = (0.75) * tempVal;
                 double bottom = (1.25) * tempVal;
 
-                string sLeft = left.ToString();
-                string sRight = right.ToString();
-                string sTop = top.ToString();
-                string sBottom = bottom.ToString();
+                string sLeft = left.ToString(usCulture);
+                string sRight = right.ToString(usCulture);
+                string sTop = top.ToString(usCulture);
+                string sBottom = bottom.ToString(usCulture);
 
                 returnString = sLeft + "," + sTop + "," + sRight + "," + sBottom;
 

@@ -50,6 +50,9 @@ namespace COMMUNITY_Controls
 
             MYtimer.Interval = TimeSpan.FromMilliseconds(20);
             MYtimer.Start();
+            // A removed control stops polling, so the timer lets go of it; it polls again when shown.
+            Unloaded += (s, e) => MYtimer.Stop();
+            Loaded += (s, e) => MYtimer.Start();
 
         }
 
