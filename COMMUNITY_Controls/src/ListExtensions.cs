@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace COMMUNITY_Controls
 {
-    static class MyExtensions
+    static class ListExtensions
     {
 
         public static void Shuffle<T>(this IList<T> list)
