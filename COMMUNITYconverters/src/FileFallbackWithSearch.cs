@@ -131,15 +131,15 @@ namespace COMMUNITYconverters
                     }
                 }
 
-                // True means FileExtension is appended. That happens when the name has no
-                // extension or one not listed below, e.g. "Game.v2" plus ".png" gives
-                // "Game.v2.png", while "Game.png" stays as it is.
-                bool bValidExtension = false;
+                // FileExtension is appended when the name has no extension or one not listed
+                // below, e.g. "Game.v2" plus ".png" gives "Game.v2.png", while "Game.png" stays
+                // as it is.
+                bool bAppendExtension = false;
                 sNewFile = sMainFileName;
                 string sExt = Path.GetExtension(sNewFile);
                 if (String.IsNullOrEmpty(sExt))
                 {
-                    bValidExtension = true;
+                    bAppendExtension = true;
                 }
                 else
                 {
@@ -155,12 +155,12 @@ namespace COMMUNITYconverters
                             //no change
                             break;
                         default:
-                            bValidExtension = true;
+                            bAppendExtension = true;
                             break;
                     }
                 }
 
-                if (bValidExtension == true)
+                if (bAppendExtension == true)
                 {
                     sNewFile = sMainFileName + FileExtension;
                 }
@@ -211,8 +211,8 @@ namespace COMMUNITYconverters
                     {
                         // The upper bound of Random.Next is exclusive, so the index always stays
                         // inside the array.
-                        var entries = new Random().Next(0, exactFiles.Count());
-                        sFallbackFileName = Path.GetFileName(exactFiles[entries]);
+                        var randomIndex = new Random().Next(0, exactFiles.Count());
+                        sFallbackFileName = Path.GetFileName(exactFiles[randomIndex]);
                     }
                     else
                     {
@@ -223,11 +223,11 @@ namespace COMMUNITYconverters
                 // Same extension rule as for the main name.
                 if (!String.IsNullOrEmpty(sFallbackFileName))
                 {
-                    bool bValidExtension = false;
+                    bool bAppendExtension = false;
                     string sExt = Path.GetExtension(sFallbackFileName);
                     if (String.IsNullOrEmpty(sExt))
                     {
-                        bValidExtension = true;
+                        bAppendExtension = true;
                     }
                     else
                     {
@@ -243,12 +243,12 @@ namespace COMMUNITYconverters
                                 //no change
                                 break;
                             default:
-                                bValidExtension = true;
+                                bAppendExtension = true;
                                 break;
                         }
                     }
 
-                    if (bValidExtension == true)
+                    if (bAppendExtension == true)
                     {
                         sFallbackFileName = sFallbackFileName + FileExtension;
                     }

@@ -16,54 +16,54 @@ namespace COMMUNITYconverters
             if (String.IsNullOrEmpty(value?.ToString()) || value == System.Windows.DependencyProperty.UnsetValue || String.IsNullOrEmpty(parameter?.ToString())) { return ""; }
 
             string rv = "";
-            bool bHalf = false;
+            bool bTick = false;
            
             try
             {
                 // The value must be a string; any other type makes the cast throw, which gives "".
                 string inputDateString = (string)value;
-                string d = (string)parameter;
+                string format = (string)parameter;
 
                 // "hhtick" means the 12-hour hour plus one tenth per 12-minute step, e.g. 14:30
                 // gives "02.2".
-                if (d == "hhtick")
+                if (format == "hhtick")
                 {
-                    d = "hh";
-                    bHalf = true;
+                    format = "hh";
+                    bTick = true;
                 }
 
                 DateTime myDateOut = DateTime.Parse(inputDateString, DateTimeFormatInfo.InvariantInfo);
 
-                rv = myDateOut.ToString(d, DateTimeFormatInfo.InvariantInfo);
+                rv = myDateOut.ToString(format, DateTimeFormatInfo.InvariantInfo);
 
 
-                if (bHalf)
+                if (bTick)
                 {
-                    string andHalf = "";
+                    string tickSuffix = "";
                     int minute = int.Parse(myDateOut.ToString("mm", DateTimeFormatInfo.InvariantInfo));
                     // The five 12-minute bands map to "", ".1", ".2", ".3" and ".4".
                     if ((minute >= 0) && (minute < 12))
                     {
-                        andHalf = "";
+                        tickSuffix = "";
                     }
                     else if ((minute >= 12) && (minute < 24))
                     {
-                        andHalf = ".1";
+                        tickSuffix = ".1";
                     }
                     else if ((minute >= 24) && (minute < 36))
                     {
-                        andHalf = ".2";
+                        tickSuffix = ".2";
                     }
                     else if ((minute >= 36) && (minute < 48))
                     {
-                        andHalf = ".3";
+                        tickSuffix = ".3";
                     }
                     else if ((minute >= 48) && (minute < 60))
                     {
-                        andHalf = ".4";
+                        tickSuffix = ".4";
                     }
 
-                    rv = rv + andHalf;
+                    rv = rv + tickSuffix;
                 }
             }
             catch { return ""; }

@@ -12,7 +12,7 @@ namespace COMMUNITYconverters
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string gameID;
+            string xmlPath;
             string sGameID;
             string sCustomField;
             string makeResultsSafe;
@@ -39,9 +39,9 @@ namespace COMMUNITYconverters
 
             try
             {
-                gameID = (string)values[0].ToString();
+                xmlPath = (string)values[0].ToString();
             }
-            catch { gameID = ""; }
+            catch { xmlPath = ""; }
 
             string platform_name;
             try
@@ -70,13 +70,13 @@ namespace COMMUNITYconverters
 
             rv = "";
 
-            if (gameID != null && platform_name != null && sGameID != null && sCustomField != null)
+            if (xmlPath != null && platform_name != null && sGameID != null && sCustomField != null)
             {
 
                 // The scrubbed platform name is put into the path before the existence check.
-                gameID = gameID.Replace("@@PLATFORM@@", platform_name);
+                xmlPath = xmlPath.Replace("@@PLATFORM@@", platform_name);
 
-                string xmlFile = gameID;
+                string xmlFile = xmlPath;
 
                 xmlFile = Functions.ConvertUriToLocal(xmlFile);
 

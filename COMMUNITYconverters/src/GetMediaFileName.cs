@@ -50,23 +50,23 @@ namespace COMMUNITYconverters
                 case "FileName":
 
 
-                    string it = ".png";
+                    string extension = ".png";
 
-                    string sFilePath1 = Functions.ReturnFileName(extraField1, platformName, wheelIndex, selectedButtonText, alternate, it);
-                    sFilePath1 = Functions.ConvertUriToLocal(sFilePath1);
+                    string sAlternateFilePath = Functions.ReturnFileName(extraField1, platformName, wheelIndex, selectedButtonText, alternate, extension);
+                    sAlternateFilePath = Functions.ConvertUriToLocal(sAlternateFilePath);
 
 
-                    rv = Functions.ReturnFileName(extraField1, platformName, wheelIndex, selectedButtonText, gameName, it);
+                    rv = Functions.ReturnFileName(extraField1, platformName, wheelIndex, selectedButtonText, gameName, extension);
                     rv = Functions.ConvertUriToLocal(rv);
 
 
                     // When either path is empty, the game path is returned without an existence
                     // check.
-                    if (rv != "" && sFilePath1 != "")
+                    if (rv != "" && sAlternateFilePath != "")
                     {
                         if (!File.Exists(rv))
                         {
-                            rv = sFilePath1;
+                            rv = sAlternateFilePath;
                         }
                     }
 

@@ -121,12 +121,12 @@ namespace COMMUNITYconverters
 
                     // The overlay is added second, so it is drawn on top: an opaque brush hides
                     // the image, while a translucent one tints it.
-                    var backGroundColours = new System.Windows.Media.ImageDrawing(imageOut, new System.Windows.Rect(0, 0, imageOut.Width, imageOut.Height));
+                    var imageDrawing = new System.Windows.Media.ImageDrawing(imageOut, new System.Windows.Rect(0, 0, imageOut.Width, imageOut.Height));
                     var colorOverlay = new System.Windows.Media.GeometryDrawing(background, new System.Windows.Media.Pen(System.Windows.Media.Brushes.Transparent, 0), new System.Windows.Media.RectangleGeometry(new System.Windows.Rect(0, 0, imageOut.Width, imageOut.Height)));
 
                     var group = new System.Windows.Media.DrawingGroup();
 
-                    group.Children.Add(backGroundColours);
+                    group.Children.Add(imageDrawing);
                     group.Children.Add(colorOverlay);
 
                     imageOut = new System.Windows.Media.DrawingImage(group);
