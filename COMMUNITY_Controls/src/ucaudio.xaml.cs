@@ -11,7 +11,7 @@ namespace COMMUNITY_Controls
 
         System.Uri _Source;
         System.Uri _NotFoundSource;
-        bool _IsMutedProperty;
+        bool _IsMuted;
         bool _Repeat;
 
         public UCAudio()
@@ -66,12 +66,12 @@ namespace COMMUNITY_Controls
         public static readonly DependencyProperty IsMutedProperty = DependencyProperty.Register("IsMuted", typeof(bool), typeof(UCAudio));
         public bool IsMuted
         {
-            get { return _IsMutedProperty; }
+            get { return _IsMuted; }
             set
             {
-                if (_IsMutedProperty != value)
+                if (_IsMuted != value)
                 {
-                    _IsMutedProperty = value;
+                    _IsMuted = value;
                     this.SetValue(IsMutedProperty, value);
                 }
             }

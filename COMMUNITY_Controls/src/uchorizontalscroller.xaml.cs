@@ -11,7 +11,7 @@ namespace COMMUNITY_Controls
     public partial class UCHorizontalScroller : UserControl
     {
 
-        readonly DispatcherTimer MYtimer = new DispatcherTimer();
+        readonly DispatcherTimer pollTimer = new DispatcherTimer();
         readonly DoubleAnimation animText = new DoubleAnimation();
 
         private string _Text = "";
@@ -44,15 +44,15 @@ namespace COMMUNITY_Controls
             InitializeComponent();
 
 
-            MYtimer.Tick += MYtimer_Tick;
-            animText.Completed += ANIMtext_Completed;
+            pollTimer.Tick += PollTimer_Tick;
+            animText.Completed += AnimText_Completed;
             ResetText();
 
-            MYtimer.Interval = TimeSpan.FromMilliseconds(20);
-            MYtimer.Start();
+            pollTimer.Interval = TimeSpan.FromMilliseconds(20);
+            pollTimer.Start();
             // A removed control stops polling, so the timer lets go of it; it polls again when shown.
-            Unloaded += (s, e) => MYtimer.Stop();
-            Loaded += (s, e) => MYtimer.Start();
+            Unloaded += (s, e) => pollTimer.Stop();
+            Loaded += (s, e) => pollTimer.Start();
 
         }
 
@@ -78,7 +78,7 @@ namespace COMMUNITY_Controls
         /// Layout widths are only known after measuring, so polling picks up size changes that no
         /// event reports here.
         /// </summary>
-        private void MYtimer_Tick(object sender, EventArgs e)
+        private void PollTimer_Tick(object sender, EventArgs e)
         {
 
             if (_contentLoaded)
@@ -91,7 +91,7 @@ namespace COMMUNITY_Controls
                     if (TextToScroll.ActualWidth != 0)
                     {
 
-                        double speed;
+                        double duration;
                         double totalDistance;
                         double startingPos;
                         double endingPos;
@@ -129,7 +129,7 @@ namespace COMMUNITY_Controls
                         totalDistance = (startingPos - endingPos);
                         // Duration grows with distance: with Delay 1 and a distance of 500 the
                         // pass takes 2.5 seconds.
-                        speed = (Delay * (5 * (totalDistance / 1000)));
+                        duration = (Delay * (5 * (totalDistance / 1000)));
 
                         // Clears any running animation first so the new one starts from the new
                         // positions.
@@ -139,7 +139,7 @@ namespace COMMUNITY_Controls
                             animText.From = startingPos;
                             animText.To = endingPos;
                             animText.BeginTime = TimeSpan.FromSeconds(ScrollBeginDelay);
-                            animText.Duration = TimeSpan.FromSeconds(speed);
+                            animText.Duration = TimeSpan.FromSeconds(duration);
                             animText.AutoReverse = ScrollAutoReverse;
                             // Too-wide-only mode runs once, so Completed replays the begin delay.
                             animText.RepeatBehavior = ScrollOnlyIfTextTooBig ? new RepeatBehavior(1) : RepeatBehavior.Forever;
@@ -175,7 +175,7 @@ namespace COMMUNITY_Controls
             ResetText();
         }
 
-        private void ANIMtext_Completed(object sender, EventArgs e)
+        private void AnimText_Completed(object sender, EventArgs e)
         {
             // Clearing the remembered text forces the next tick to rebuild and replay the scroll.
             _ActiveText = null;
