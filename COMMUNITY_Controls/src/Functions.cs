@@ -15,11 +15,8 @@ namespace COMMUNITY_Controls
 
             string sValueOut = sValueIn;
 
-            string CHAR34doubleQuote = '\"'.ToString();
-            string CHAR39singleQuote = '\''.ToString();
-
-            sValueOut = sValueOut.Replace("\\", "_").Replace("/", "_").Replace(":", "_").Replace("*", "_").Replace("?", "_").Replace(CHAR34doubleQuote, "_").Replace("<", "_").Replace(">", "_").Replace("|", "_");
-            sValueOut = sValueOut.Replace(CHAR39singleQuote, "_");
+            sValueOut = sValueOut.Replace("\\", "_").Replace("/", "_").Replace(":", "_").Replace("*", "_").Replace("?", "_").Replace("\"", "_").Replace("<", "_").Replace(">", "_").Replace("|", "_");
+            sValueOut = sValueOut.Replace("'", "_");
 
             return sValueOut;
 

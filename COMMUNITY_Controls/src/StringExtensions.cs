@@ -41,10 +41,9 @@ namespace COMMUNITY_Controls
             try
             {
 
-                int idx = 0;
                 string toFind = key + "<";
 
-                int start = str.IndexOf(toFind, idx);
+                int start = str.IndexOf(toFind);
                 if (start != -1)
                 {
 
@@ -66,9 +65,7 @@ namespace COMMUNITY_Controls
                 strTmp = "";
             }
 
-            str = strTmp;
-
-            return str;
+            return strTmp;
 
         }
 

@@ -174,7 +174,7 @@ namespace COMMUNITY_Controls
 
             // If the control loads while the details screen is already open, the timer counts the
             // entry on the next tick because no update event will come.
-            if (tbIsInGameDetails.Text.ToString().ToUpper() == "TRUE" && EnteredGameDetails == 0)
+            if (tbIsInGameDetails.Text.ToUpper() == "TRUE" && EnteredGameDetails == 0)
             {
                 EnterExitGameDetailsTIMER.Start();
             }
@@ -208,7 +208,7 @@ namespace COMMUNITY_Controls
             string NavigationDirectionNew = "C";
 
             // When navigation is not in progress the direction falls back to C.
-            if (tbNavigationInProgress.Text.ToString().ToUpper() == "TRUE")
+            if (tbNavigationInProgress.Text.ToUpper() == "TRUE")
             {
 
                 string[] userNavigationDirectionSplit;
@@ -355,7 +355,7 @@ namespace COMMUNITY_Controls
         private void IncrementEnteredExitedGameDetails()
         {
             // Any value other than TRUE, ignoring case, counts as an exit.
-            if (tbIsInGameDetails.Text.ToString().ToUpper() == "TRUE")
+            if (tbIsInGameDetails.Text.ToUpper() == "TRUE")
             {
                 try
                 {

@@ -20,51 +20,51 @@ namespace COMMUNITYconverters
 
             // Any null, empty or unset input gives "" without reading the disk. The text of UnsetValue
             // is not empty, so it needs its own check.
-            if ((string.IsNullOrEmpty((string)values[0]?.ToString())) ||
+            if ((string.IsNullOrEmpty(values[0]?.ToString())) ||
                  values[0] == System.Windows.DependencyProperty.UnsetValue  ||
 
-                 (string.IsNullOrEmpty((string)values[1]?.ToString())) ||
+                 (string.IsNullOrEmpty(values[1]?.ToString())) ||
                  values[1] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[2]?.ToString())) ||
+                 (string.IsNullOrEmpty(values[2]?.ToString())) ||
                  values[2] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[3]?.ToString())) ||
+                 (string.IsNullOrEmpty(values[3]?.ToString())) ||
                  values[3] == System.Windows.DependencyProperty.UnsetValue ||
 
-                 (string.IsNullOrEmpty((string)values[4]?.ToString())) ||
+                 (string.IsNullOrEmpty(values[4]?.ToString())) ||
                  values[4] == System.Windows.DependencyProperty.UnsetValue)
                  { return ""; }
 
 
             try
             {
-                xmlPath = (string)values[0].ToString();
+                xmlPath = values[0].ToString();
             }
             catch { xmlPath = ""; }
 
             string platform_name;
             try
             {
-                platform_name = Functions.ScrubInvalidCharactersFromString((string)values[1].ToString());
+                platform_name = Functions.ScrubInvalidCharactersFromString(values[1].ToString());
             }
             catch { platform_name = ""; }
 
             try
             {
-                sGameID = (string)values[2].ToString();
+                sGameID = values[2].ToString();
             }
             catch { sGameID = ""; }
 
             try
             {
-                sCustomField = (string)values[3].ToString();
+                sCustomField = values[3].ToString();
             }
             catch { sCustomField = ""; }
 
             try
             {
-                makeResultsSafe = (string)values[4].ToString();
+                makeResultsSafe = values[4].ToString();
             }
             catch { makeResultsSafe = ""; }
 
@@ -76,9 +76,7 @@ namespace COMMUNITYconverters
                 // The scrubbed platform name is put into the path before the existence check.
                 xmlPath = xmlPath.Replace("@@PLATFORM@@", platform_name);
 
-                string xmlFile = xmlPath;
-
-                xmlFile = Functions.ConvertUriToLocal(xmlFile);
+                string xmlFile = Functions.ConvertUriToLocal(xmlPath);
 
                 if (xmlFile != null)
                 {

@@ -24,7 +24,7 @@ namespace COMMUNITYconverters
             try
             {
 
-                image = (string)values[0].ToString();
+                image = values[0].ToString();
                 precision = (string)values[1];
                 companion = (string)values[2];
                 background = (System.Windows.Media.Brush)values[3];
@@ -98,12 +98,10 @@ namespace COMMUNITYconverters
 
 
                     imageOut = fcb;
-                    fcb = null;
                 }
                 else
                 {
                     imageOut = imgOut;
-                    imgOut = null;
                 }
 
 
@@ -116,7 +114,7 @@ namespace COMMUNITYconverters
             if (!String.IsNullOrEmpty(image))
             {
                 // companion is matched regardless of case.
-                if (companion != null && companion.ToUpper() == "TRUE" && (object)background != null)
+                if (companion != null && companion.ToUpper() == "TRUE" && background != null)
                 {
 
                     // The overlay is added second, so it is drawn on top: an opaque brush hides

@@ -17,10 +17,10 @@ namespace COMMUNITYconverters
 
 
             NumberStyles style;
-            CultureInfo culture2;
+            CultureInfo usCulture;
             // Thousands separators are rejected, so "1,000" falls back to text comparison.
             style = NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign;
-            culture2 = new CultureInfo("en-US");
+            usCulture = new CultureInfo("en-US");
             string ctype = "N";
 
             double chkValue = 0;
@@ -28,8 +28,8 @@ namespace COMMUNITYconverters
             try
             {
                 // This parse only tests whether the value is numeric; its result is discarded.
-                double.Parse(value.ToString(), style, culture2);
-                chkValue = double.Parse(parameter.ToString(), style, culture2);
+                double.Parse(value.ToString(), style, usCulture);
+                chkValue = double.Parse(parameter.ToString(), style, usCulture);
             }
             catch
             {
@@ -42,8 +42,7 @@ namespace COMMUNITYconverters
                 switch (ctype)
                 {
                     case "N":
-                        double dblValue = double.Parse(value.ToString(), style, culture2);
-                        double dblValueChk = chkValue;
+                        double dblValue = double.Parse(value.ToString(), style, usCulture);
 
                         
                         if (dblValue > chkValue){

@@ -16,10 +16,10 @@ namespace COMMUNITYconverters
             bool rv = false;
 
             NumberStyles style;
-            CultureInfo culture2;
+            CultureInfo usCulture;
             // Thousands separators are rejected, so "1,000" is compared as text.
             style = NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign;
-            culture2 = new CultureInfo("en-US");
+            usCulture = new CultureInfo("en-US");
             string ctype = "N";
 
             double chkValue = 0;
@@ -27,8 +27,8 @@ namespace COMMUNITYconverters
             try
             {
                 // This parse only tests whether the value is numeric; its result is discarded.
-                double.Parse(value.ToString(), style, culture2);
-                chkValue = double.Parse(parameter.ToString(), style, culture2);
+                double.Parse(value.ToString(), style, usCulture);
+                chkValue = double.Parse(parameter.ToString(), style, usCulture);
             }
             catch
             {
@@ -41,9 +41,8 @@ namespace COMMUNITYconverters
                 switch (ctype)
                 {
                     case "N":
-                        double dblValue = double.Parse(value.ToString(), style, culture2);
-                        double dblValueChk = chkValue;
-                        if (dblValue >= dblValueChk) {
+                        double dblValue = double.Parse(value.ToString(), style, usCulture);
+                        if (dblValue >= chkValue) {
                             rv = true;
                         }
 

@@ -21,8 +21,8 @@ namespace COMMUNITYconverters
             {
                 // Numeric mode needs both sides to parse; any failure, including null, switches to
                 // text.
-                var d_test = double.Parse(value.ToString(), s_numberStyles, ci_cultureINFO);
-                var d_testPara = double.Parse(parameter.ToString(), s_numberStyles, ci_cultureINFO);
+                double.Parse(value.ToString(), s_numberStyles, ci_cultureINFO);
+                double.Parse(parameter.ToString(), s_numberStyles, ci_cultureINFO);
             }
             catch
             {

@@ -21,8 +21,8 @@ namespace COMMUNITYconverters
             {
                 // Both sides must parse for a numeric comparison; a null value or parameter throws
                 // here and falls through to text mode.
-                var d_test = double.Parse(value.ToString(), s_numberStyles, ci_cultureINFO);
-                var d_testPara = double.Parse(parameter.ToString(), s_numberStyles, ci_cultureINFO);
+                double.Parse(value.ToString(), s_numberStyles, ci_cultureINFO);
+                double.Parse(parameter.ToString(), s_numberStyles, ci_cultureINFO);
             }
             catch
             {

@@ -16,7 +16,7 @@ namespace COMMUNITYconverters
 
 
             string rv = "";
-            char sep = char.Parse(",");
+            char sep = ',';
 
             int iPosition = 0; 
             try
@@ -26,11 +26,11 @@ namespace COMMUNITYconverters
 
                 if (sValue.IndexOf(";",0) != -1)
                 {
-                    sep = char.Parse(";");
+                    sep = ';';
                 } 
                 else if (sValue.IndexOf("/",0) != -1)
                 {
-                    sep = char.Parse("/");
+                    sep = '/';
                 }
                 
             

@@ -28,9 +28,6 @@ namespace COMMUNITYconverters
 
             try
             {
-				#pragma warning disable 168
-                string bt = container[0];
-				#pragma warning restore 168
                 string[] thickness = container[0].Split(',');
                 previousScreenResX = double.Parse(container[1], usCulture);
                 previousScreenResY = double.Parse(container[2], usCulture);
