@@ -1,7 +1,6 @@
 using System;
 
 using System.Windows.Data;
-using System.Threading;
 using System.Globalization;
 
 namespace COMMUNITYconverters
